@@ -11,10 +11,7 @@ public class Object
 {
     public string name;
 
-    /// <summary>
-    /// Clones the original's GameObject with its components; fields that pointed into the original
-    /// point into the clone. The clone is placed, active and awake.
-    /// </summary>
+    /// <summary>Clones the original's object; fields that pointed into it point into the clone, placed and awake.</summary>
     public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
         var source = original as GameObject ?? (original as Component).gameObject;
@@ -53,12 +50,14 @@ public class GameObject : Object
         Host.objects.Add(this);
     }
 
-    /// <summary>An inactive object gets no messages and no physics, and its coroutines stop.</summary>
+    /// <summary>An inactive object gets no messages and no physics; its coroutines and contacts end.</summary>
     public void SetActive(bool value)
     {
         activeSelf = value;
-        if (!value)
-            Host.routines.RemoveAll(r => r.owner.gameObject == this);
+        if (value)
+            return;
+        Host.routines.RemoveAll(r => r.owner.gameObject == this);
+        Host.contacts.RemoveWhere(c => c.Item1.gameObject == this || c.Item2.gameObject == this);
     }
 
     public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();

@@ -15,24 +15,21 @@ public static class Host
     internal static readonly List<(MonoBehaviour owner, IEnumerator routine)> routines = new();
     internal static readonly List<Object> destroyed = new();
     static readonly HashSet<Behaviour> awoken = new(), started = new();
-    static HashSet<(Collider2D, Collider2D)> contacts = new();
+    internal static readonly HashSet<(Collider2D, Collider2D)> contacts = new();
 
-    /// <summary>Adds a component with its serialized fields, as a scene file holds them.</summary>
-    public static T Add<T>(GameObject gameObject, params object[] fieldsAndValues) where T : Component, new() =>
-        Set(gameObject.AddComponent<T>(), fieldsAndValues);
-
-    /// <summary>Writes fields by name, private and inherited ones included: name, value, name, value...</summary>
-    public static T Set<T>(T target, params object[] fieldsAndValues) where T : Object
+    /// <summary>Adds a component with its serialized fields as a scene holds them: name, value, name, value...</summary>
+    public static T Add<T>(GameObject gameObject, params object[] fieldsAndValues) where T : Component, new()
     {
+        var component = gameObject.AddComponent<T>();
         for (int i = 0; i < fieldsAndValues.Length; i += 2)
         {
             var name = (string)fieldsAndValues[i];
             FieldInfo field = null;
-            for (var t = target.GetType(); field == null; t = t.BaseType ?? throw new System.MissingFieldException(name))
+            for (var t = typeof(T); field == null; t = t.BaseType ?? throw new System.MissingFieldException(name))
                 field = t.GetField(name, declared);
-            field.SetValue(target, fieldsAndValues[i + 1]);
+            field.SetValue(component, fieldsAndValues[i + 1]);
         }
-        return target;
+        return component;
     }
 
     /// <summary>Empties the scene and resets the stand-in's state for a new run.</summary>
@@ -53,10 +50,7 @@ public static class Host
         Application.isQuitting = false;
     }
 
-    /// <summary>
-    /// Awake and Start where due, FixedUpdate and a physics step unless paused, Update, coroutines,
-    /// then the frame's destroys.
-    /// </summary>
+    /// <summary>Awake and Start where due, FixedUpdate and physics unless paused, Update, coroutines, destroys.</summary>
     public static void Frame()
     {
         Each("Awake", awoken);
@@ -105,13 +99,14 @@ public static class Host
                 Send(b, message);
     }
 
-    /// <summary>Bodies move by their velocity; overlaps where one side has a body are told to both sides.</summary>
+    /// <summary>Bodies move by their velocity; overlaps where one side has a body are told to both sides.
+    /// An object that goes inactive leaves its contacts at once, untold.</summary>
     static void Step()
     {
         foreach (var body in Live<Rigidbody2D>())
             body.transform.position += (Vector3)(body.velocity * frameLength);
         var colliders = Live<Collider2D>();
-        var now = new HashSet<(Collider2D, Collider2D)>();
+        var seen = new HashSet<(Collider2D, Collider2D)>();
         for (int i = 0; i < colliders.Count; i++)
             for (int j = i + 1; j < colliders.Count; j++)
             {
@@ -121,17 +116,19 @@ public static class Host
                     || a.GetComponent<Rigidbody2D>() == null && b.GetComponent<Rigidbody2D>() == null
                     || p.min.x >= q.max.x || q.min.x >= p.max.x || p.min.y >= q.max.y || q.min.y >= p.max.y)
                     continue;
-                now.Add((a, b));
-                bool touching = contacts.Contains((a, b));
+                seen.Add((a, b));
+                bool entering = contacts.Add((a, b));
                 if (a.isTrigger || b.isTrigger)
-                    Tell(a, b, touching ? "OnTriggerStay2D" : "OnTriggerEnter2D");
-                else if (!touching)
+                    Tell(a, b, entering ? "OnTriggerEnter2D" : "OnTriggerStay2D");
+                else if (entering)
                     Tell(a, b, "OnCollisionEnter2D");
             }
-        foreach (var (a, b) in contacts)
-            if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger) && a.gameObject.activeSelf && b.gameObject.activeSelf)
+        foreach (var (a, b) in contacts.Except(seen).ToList())
+        {
+            contacts.Remove((a, b));
+            if (a.isTrigger || b.isTrigger)
                 Tell(a, b, "OnTriggerExit2D");
-        contacts = now;
+        }
     }
 
     static void Tell(Collider2D a, Collider2D b, string message)

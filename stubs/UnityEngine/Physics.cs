@@ -29,10 +29,8 @@ public enum ForceMode2D { Force, Impulse }
 public class Rigidbody2D : Component
 {
     public Vector2 velocity;
-    public float mass = 1;
 
-    public void AddForce(Vector2 force, ForceMode2D mode) =>
-        velocity += force * ((mode == ForceMode2D.Impulse ? 1 : Host.frameLength) / mass);
+    public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force * (mode == ForceMode2D.Impulse ? 1 : Host.frameLength);
 }
 
 public struct Bounds
@@ -68,39 +66,28 @@ public struct RaycastHit2D
 
 public static class Physics2D
 {
-    /// <summary>
-    /// The nearest active collider on a layer of the mask that the segment meets; one that the
-    /// segment starts inside counts at distance 0. The default mask is every layer but Ignore Raycast.
-    /// </summary>
+    /// <summary>The nearest active collider in the mask (by default all but Ignore Raycast) that the segment meets.</summary>
     public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask = ~(1 << 2))
     {
-        float length = MathF.Sqrt(direction.x * direction.x + direction.y * direction.y);
-        float[] from = { origin.x, origin.y }, step = { direction.x / length, direction.y / length };
+        float length = MathF.Sqrt(direction.x * direction.x + direction.y * direction.y), nearest = float.MaxValue;
         var hit = new RaycastHit2D();
-        float nearest = float.MaxValue;
-        foreach (var c in Host.Live<Collider2D>().Where(c => (layerMask & 1 << c.gameObject.layer) != 0))
+        foreach (var c in Host.Live<Collider2D>())
         {
             Bounds b = c.bounds;
-            float[] low = { b.min.x, b.min.y }, high = { b.max.x, b.max.y };
-            float enter = 0, leave = distance;
-            for (int axis = 0; axis < 2 && enter <= leave; axis++)
-            {
-                if (step[axis] == 0)
-                {
-                    if (from[axis] < low[axis] || from[axis] > high[axis])
-                        enter = float.MaxValue;
-                    continue;
-                }
-                float t1 = (low[axis] - from[axis]) / step[axis], t2 = (high[axis] - from[axis]) / step[axis];
-                enter = Math.Max(enter, Math.Min(t1, t2));
-                leave = Math.Min(leave, Math.Max(t1, t2));
-            }
-            if (enter <= leave && enter < nearest)
-            {
-                nearest = enter;
-                hit.collider = c;
-            }
+            var (enter, leave) = Slab(origin.x, direction.x / length, b.min.x, b.max.x, 0, distance);
+            (enter, leave) = Slab(origin.y, direction.y / length, b.min.y, b.max.y, enter, leave);
+            if ((layerMask & 1 << c.gameObject.layer) != 0 && enter <= leave && enter < nearest)
+                (nearest, hit.collider) = (enter, c);
         }
         return hit;
+    }
+
+    /// <summary>Narrows the ray's stretch from enter to leave to where it lies between low and high on one axis.</summary>
+    static (float, float) Slab(float from, float step, float low, float high, float enter, float leave)
+    {
+        if (step == 0)
+            return from < low || from > high ? (1, 0) : (enter, leave);
+        float t1 = (low - from) / step, t2 = (high - from) / step;
+        return (Math.Max(enter, Math.Min(t1, t2)), Math.Min(leave, Math.Max(t1, t2)));
     }
 }
