@@ -63,6 +63,8 @@ public static class Host
         Each("Update");
         foreach (var r in routines.ToList())
         {
+            if (!routines.Contains(r))
+                continue;
             if (r.routine.Current is WaitForSeconds wait && (wait.left -= Time.deltaTime) > 0)
                 continue;
             if (!r.routine.MoveNext())
