@@ -9,7 +9,7 @@ public class MenuManager : MonoBehaviour
     [SerializeField] Sprite inActiveSound;
 
     /// <summary>
-    /// Sounds start enabled; the toggle pauses the AudioListener rather than muting volumes.
+    /// Sounds start enabled unless the listener is paused; the toggle pauses the AudioListener rather than muting volumes.
     /// </summary>
     public bool isSoundsEnabled { get; private set; } = true;
     public static MenuManager instance { get; private set; }
@@ -17,6 +17,8 @@ public class MenuManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        if (AudioListener.pause)
+            ChangeSoundsEnabled();
     }
 
     public void ChangeSoundsEnabled()

@@ -29,6 +29,7 @@ public class PlayerMortality : EntityMortality
     public void Respawn()
     {
         gameObject.SetActive(true);
+        invulable = false;
         // Velocity is cleared so the player does not carry the death momentum to the spawn.
         transform.position = spawnPoint;
         PlayerManager.instance.MyController.myRB.velocity = Vector2.zero;

@@ -29,7 +29,7 @@ public class RockRollingMan : MonoBehaviour
     {
 
         // Skips the reset if the image is already gone, as can happen during scene teardown.
-        if (manImage.gameObject == null)
+        if (manImage == null)
             return;
 
         if (other.gameObject.layer != 7)

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.Tilemaps;
@@ -259,13 +258,16 @@ public class JobTests
     {
         var icon = Obj().AddComponent<Image>();
         Sprite on = new Sprite(), off = new Sprite();
+        AudioListener.pause = true;
         var menu = Host.Add<MenuManager>(Obj(), "SoundIcon", icon, "activeSound", on, "inActiveSound", off);
-        menu.ChangeSoundsEnabled();
-        Assert.True(AudioListener.pause);
+        Frames(1);
         Assert.Same(off, icon.sprite);
         menu.ChangeSoundsEnabled();
         Assert.False(AudioListener.pause);
         Assert.Same(on, icon.sprite);
+        menu.ChangeSoundsEnabled();
+        Assert.True(AudioListener.pause);
+        Assert.Same(off, icon.sprite);
     }
 
     [Fact]
