@@ -34,8 +34,8 @@ public class PlayerController : MonoBehaviour, IMoveable
     bool CheckGround()
     {
         RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down,groundCheckDist, jumpableLayerMask);
-        isOnGround = (hit.collider != null)?true : false;
-        return (hit.collider != null) ? true : false;
+        isOnGround = hit.collider != null;
+        return hit.collider != null;
     }
     public void Move()
     {
