@@ -5,7 +5,7 @@ using UnityEngine;
 public class PlayerMortality : EntityMortality
 {
     [SerializeField] float invulableTime = 0.1f;
-    bool invulable;
+    bool invulnerable;
     [SerializeField] GameObject DeathScreen;
     [SerializeField] AudioClip DeathSound;
     Vector3 spawnPoint;
@@ -29,7 +29,7 @@ public class PlayerMortality : EntityMortality
     public void Respawn()
     {
         gameObject.SetActive(true);
-        invulable = false;
+        invulnerable = false;
         // Velocity is cleared so the player does not carry the death momentum to the spawn.
         transform.position = spawnPoint;
         PlayerManager.instance.MyController.myRB.velocity = Vector2.zero;
@@ -37,31 +37,31 @@ public class PlayerMortality : EntityMortality
 
     public override void ReceiveDamage(System.Action action)
     {
-        if (invulable)
+        if (invulnerable)
             return;
 
         // The callback runs first and may kill the player, which is why activity is checked after
         // it.
         action();
-        invulable = true;
+        invulnerable = true;
         // StartCoroutine fails on an inactive object, so the flag is reset here instead.
         if (!gameObject.activeSelf)
         {
 
-            invulable = false;
+            invulnerable = false;
             return;
         }
 
         // Blocks further damage for invulableTime seconds of scaled time.
-        StartCoroutine(invulablability());
+        StartCoroutine(Invulnerability());
 
     }
 
-    IEnumerator invulablability()
+    IEnumerator Invulnerability()
     {
         yield return new WaitForSeconds(invulableTime);
 
-        invulable = false;
+        invulnerable = false;
     }
 
 }
