@@ -35,7 +35,7 @@ public class PlayerController : MonoBehaviour, IMoveable
     {
         RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.down,groundCheckDist, jumpableLayerMask);
         isOnGround = hit.collider != null;
-        return hit.collider != null;
+        return isOnGround;
     }
     public void Move()
     {
